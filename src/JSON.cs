@@ -1,0 +1,19 @@
+using UnityEngine;
+
+/// <summary>
+/// Defines no behaviour; Start and Update are empty.
+/// </summary>
+public class JSON : MonoBehaviour
+{
+    // Use this for initialization
+    void Start ()
+    {
+        
+	}
+	
+	// Update is called once per frame
+	void Update ()
+    {
+	
+	}
+}
