@@ -55,11 +55,11 @@ public class AdsManager : MonoBehaviour
 
         print("radomTotal: " + randomTotal + " .randomHouse " + randomHouse);
 
-        // Rolls are 0 to 99 and the test is inclusive, so 100 always passes and 0 passes only on a
-        // roll of 0.
-        if (randomTotal <= totalInterstitialPerc)
+        // Rolls are 0 to 99 and the test is exclusive, so a percentage p passes on p of the 100
+        // rolls: 100 always, 0 never.
+        if (randomTotal < totalInterstitialPerc)
         {
-            if(houseInterstitialPerc >= randomHouse)
+            if(houseInterstitialPerc > randomHouse)
             {
                 houseInterstitialAd.SetActive(true);
                 print("House Ad");

@@ -96,8 +96,8 @@ public class Enemy : MonoBehaviour
     void Awake ()
     {
         sightDistanceSQ = sightDistance * sightDistance;
-        // Example: a sightAngle of 60 gives 54.6 degrees, measured from forward.
-        sightAngleHalf = sightAngle * 0.91f;
+        // Example: a sightAngle of 60 gives 30 degrees, measured from forward.
+        sightAngleHalf = sightAngle * 0.5f;
 
         
 	}
@@ -107,9 +107,8 @@ public class Enemy : MonoBehaviour
     {  
         Vector3 directionToPlayer = player.transform.position - transform.position;
 
-        // The plain distance is compared with the squared value, so the default of 5 lets the
-        // player be seen up to 25 units away.
-        if (directionToPlayer.magnitude < sightDistanceSQ && Vector3.Angle(directionToPlayer, transform.forward) < sightAngleHalf)
+        // Squared distances are compared, so the default of 5 sees the player up to 5 units away.
+        if (directionToPlayer.sqrMagnitude < sightDistanceSQ && Vector3.Angle(directionToPlayer, transform.forward) < sightAngleHalf)
         {
             canBeSeen = true;
         }

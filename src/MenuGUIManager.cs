@@ -98,7 +98,7 @@ public class MenuGUIManager : MonoBehaviour
 
     public void OnQuitPanelCancel()
     {
-
+        quitPanel.SetActive(false);
     }
 
     public void OnQuitPanelYes()
