@@ -341,7 +341,7 @@ namespace UnityEngine
             }
             foreach (Coroutine coroutine in Coroutines.ToList())
             {
-                if (!coroutine.owner.live || coroutine.owner.destroyed)
+                if (!coroutine.owner.live)
                 {
                     Coroutines.Remove(coroutine);
                 }
