@@ -114,7 +114,7 @@ public class GetJSON : MonoBehaviour
         if (Application.identifier == id)
         {
             Destroy(HouseAd);
-            
+            yield break;
         }
 
         StartCoroutine(LoadImage());

@@ -119,6 +119,7 @@ public class LevelGUIManager : MonoBehaviour
             }
             else
             {
+                Time.timeScale = 1.0f;
                 SceneManager.LoadScene(0);
             }
             

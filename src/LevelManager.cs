@@ -66,8 +66,8 @@ public class LevelManager : MonoBehaviour
 
         if (enemyScript.Chasing)
         {
-            // Alpha runs on a 0 to 255 scale and is divided down for Color.
-            vignette.color = new Color(221f, 221f, 221f, (alpha / 255f));
+            // The grey and alpha run on a 0 to 255 scale and are divided down for Color.
+            vignette.color = new Color(221f / 255f, 221f / 255f, 221f / 255f, (alpha / 255f));
             if (up)
             {
                 // Alpha pulses between 150 and 254 at 300 per second, about 0.35 s per sweep.

@@ -25,9 +25,9 @@ public class MenuGUIManager : MonoBehaviour
         levelMenu.gameObject.SetActive(true);
         mainMenu.gameObject.SetActive(false);
         coin.gameObject.SetActive(false);
-        // Hides the lock label of the first UnlockedLevels entries, so lockedText needs at least
-        // that many elements. With no saved key the count is 0 and every label stays.
-        for (int i = 0; i < PlayerPrefs.GetInt("UnlockedLevels"); i++)
+        // Hides the lock label of the first UnlockedLevels entries, as many as there are labels.
+        // With no saved key the count is 0 and every label stays.
+        for (int i = 0; i < PlayerPrefs.GetInt("UnlockedLevels") && i < lockedText.Length; i++)
         {
             lockedText[i].SetActive(false);
         }

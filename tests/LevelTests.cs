@@ -149,6 +149,7 @@ public class LevelTests : GameTest
         Play(9);
         Run("touch Exit", "wait 2.1", "click LevelGUIManager.OnLevelCompletedContinueClicked", "wait 0.02");
         Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
+        Assert.Equal(1f, Time.timeScale);
     }
 
     [Fact]
