@@ -150,7 +150,7 @@ public class GetJSON : MonoBehaviour
             // The sprite covers the whole texture with a centred pivot.
             Sprite defaultSprite = Sprite.Create(
                 texture,
-                new Rect(0f, 0f, (float)texture.width, (float)texture.height),
+                new Rect(0f, 0f, texture.width, texture.height),
                 Vector2.one / 2
                 );
 
