@@ -151,7 +151,7 @@ public class LevelManager : MonoBehaviour
 
         Destroy(player.GetComponent<FirstPersonController>());
 
-        vignette.color = new Color(1f, 1f, 1f, 1f);
+        vignette.color = Color.white;
 
         GameObject.Find("Button-Jump").SetActive(false);
         GameObject.Find("Button-Use").SetActive(false);
