@@ -72,10 +72,10 @@ public class LevelCompleteTrigger : MonoBehaviour
         }
     }
 
-    IEnumerator LevelCompleted(float lenght)
+    IEnumerator LevelCompleted(float length)
     {
         sfxManager.LevelComplete();
-        yield return new WaitForSeconds(lenght);
+        yield return new WaitForSeconds(length);
         // WaitForSeconds uses scaled time, so it must come before timeScale drops to 0. The fade
         // ignores time scale and still runs.
         Time.timeScale = 0.0f;
